@@ -1,0 +1,13 @@
+using System.Net;
+
+namespace CrosshairNova.Services;
+
+/// <summary>
+/// Immutable outcome of one license check; code, message and status are nullable.
+/// </summary>
+sealed record LicenseApiResult(
+    bool ReachedServer,
+    bool Success,
+    string? Code,
+    string? Message,
+    HttpStatusCode? StatusCode);
