@@ -6,8 +6,8 @@ namespace CrosshairNova.Services;
 /// Immutable outcome of one license check; code, message and status are nullable.
 /// </summary>
 sealed record LicenseApiResult(
-    bool ReachedServer,
-    bool Success,
-    string? Code,
+    bool Responded,
+    bool Accepted,
+    string? StatusCode,
     string? Message,
-    HttpStatusCode? StatusCode);
+    HttpStatusCode? HttpStatusCode = null);
