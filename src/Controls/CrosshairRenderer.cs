@@ -189,9 +189,9 @@ public static class CrosshairRenderer
             case CrosshairShape.Radar: DrawCircle(gap + size * 0.72); DrawCircle(gap + size * 0.4); DrawLine(0,0,size*0.72,-size*0.72); DrawDot(); break;
             case CrosshairShape.ReticleBox: DrawRect(-gap - size * 0.7, -gap - size * 0.7, (gap + size * 0.7) * 2, (gap + size * 0.7) * 2); DrawCross(gap, gap + size); DrawDot(); break;
             case CrosshairShape.FourDots:
-                // Here the dot radius follows Thickness rather than DotSize, so it does not grow
-                // in the outline pass.
-                double smallRadius = Math.Max(1.2, s.Thickness * 0.9);
+                // Here the dot radius follows the pen's thickness rather than DotSize. In the
+                // outline pass the pen is wider, so these dots grow there too.
+                double smallRadius = Math.Max(1.2, pen.Thickness * 0.9);
                 DrawDot(-gap - size * 0.48, 0, smallRadius); DrawDot(gap + size * 0.48, 0, smallRadius); DrawDot(0, -gap - size * 0.48, smallRadius); DrawDot(0, gap + size * 0.48, smallRadius); break;
             case CrosshairShape.CrossDots: DrawCross(gap, gap + size * 0.65); DrawDot(); break;
             case CrosshairShape.ArcCross: DrawArc(gap + size * 0.58, 25, 130); DrawArc(gap + size * 0.58, 205, 130); DrawLine(-gap-size,0,-gap-size*0.55,0); DrawLine(gap+size*0.55,0,gap+size,0); break;
