@@ -16,13 +16,30 @@ internal sealed class LicenseApiClient
         PropertyNameCaseInsensitive = true
     };
 
+    private readonly string _validateEndpoint;
+    private readonly string _deactivateEndpoint;
+
+    /// <summary>
+    /// With no server address the client posts to AppInfo's license endpoints; given one, such as
+    /// http://127.0.0.1:5080/, it posts to the same paths on that server.
+    /// </summary>
+    public LicenseApiClient(string? serverUrl = null)
+    {
+        _validateEndpoint = serverUrl is null
+            ? AppInfo.LicenseValidateEndpoint
+            : new Uri(new Uri(serverUrl), "/api/license/validate").ToString();
+        _deactivateEndpoint = serverUrl is null
+            ? AppInfo.LicenseDeactivateEndpoint
+            : new Uri(new Uri(serverUrl), "/api/license/deactivate").ToString();
+    }
+
     public Task<LicenseApiResult> ValidateAsync(
         string licenseKey,
         string machineId,
         CancellationToken cancellationToken = default)
     {
         return SendAsync(
-            "https://licensing.example/api/license/validate",
+            _validateEndpoint,
             licenseKey,
             machineId,
             "valid",
@@ -35,7 +52,7 @@ internal sealed class LicenseApiClient
         CancellationToken cancellationToken = default)
     {
         return SendAsync(
-            "https://licensing.example/api/license/deactivate",
+            _deactivateEndpoint,
             licenseKey,
             machineId,
             "success",
