@@ -189,8 +189,7 @@ public static class CrosshairRenderer
             case CrosshairShape.Radar: DrawCircle(gap + size * 0.72); DrawCircle(gap + size * 0.4); DrawLine(0,0,size*0.72,-size*0.72); DrawDot(); break;
             case CrosshairShape.ReticleBox: DrawRect(-gap - size * 0.7, -gap - size * 0.7, (gap + size * 0.7) * 2, (gap + size * 0.7) * 2); DrawCross(gap, gap + size); DrawDot(); break;
             case CrosshairShape.FourDots:
-                // Here the dot radius follows the pen's thickness rather than DotSize. In the
-                // outline pass the pen is wider, so these dots grow there too.
+                // The dot radius follows the pen, so these dots grow in the outline pass.
                 double smallRadius = Math.Max(1.2, pen.Thickness * 0.9);
                 DrawDot(-gap - size * 0.48, 0, smallRadius); DrawDot(gap + size * 0.48, 0, smallRadius); DrawDot(0, -gap - size * 0.48, smallRadius); DrawDot(0, gap + size * 0.48, smallRadius); break;
             case CrosshairShape.CrossDots: DrawCross(gap, gap + size * 0.65); DrawDot(); break;

@@ -3,15 +3,14 @@ using System.Windows.Media;
 namespace CrosshairNova.Models;
 
 /// <summary>
-/// The look of the crosshair. VisualChanged is raised whenever a property takes a new value, and
-/// not when the same value is set again.
+/// The look of the crosshair; VisualChanged is raised when a value really changes.
 /// </summary>
 public sealed class CrosshairSettings
 {
     public event EventHandler? VisualChanged;
 
     public bool Enabled { get; set => Set(ref field, value); } = true;
-    public CrosshairShape Shape { get; set => Set(ref field, value); } = CrosshairShape.Classic;
+    public CrosshairShape Shape { get; set => Set(ref field, value); }
     public Color PrimaryColor { get; set => Set(ref field, value); } = Color.FromRgb(255, 32, 32);
     public Color OutlineColor { get; set => Set(ref field, value); } = Colors.Black;
     public bool ShowOutline { get; set => Set(ref field, value); } = true;

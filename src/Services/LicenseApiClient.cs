@@ -16,21 +16,14 @@ internal sealed class LicenseApiClient
         PropertyNameCaseInsensitive = true
     };
 
-    private readonly string _validateEndpoint;
-    private readonly string _deactivateEndpoint;
+    private readonly Uri? _server;
 
     /// <summary>
-    /// With no server address the client posts to AppInfo's license endpoints; given one, such as
-    /// http://127.0.0.1:5080/, it posts to the same paths on that server.
+    /// Given a server such as http://127.0.0.1:5080/, posts to AppInfo's endpoint paths there.
     /// </summary>
     public LicenseApiClient(string? serverUrl = null)
     {
-        _validateEndpoint = serverUrl is null
-            ? AppInfo.LicenseValidateEndpoint
-            : new Uri(new Uri(serverUrl), "/api/license/validate").ToString();
-        _deactivateEndpoint = serverUrl is null
-            ? AppInfo.LicenseDeactivateEndpoint
-            : new Uri(new Uri(serverUrl), "/api/license/deactivate").ToString();
+        _server = serverUrl is null ? null : new Uri(serverUrl);
     }
 
     public Task<LicenseApiResult> ValidateAsync(
@@ -39,7 +32,7 @@ internal sealed class LicenseApiClient
         CancellationToken cancellationToken = default)
     {
         return SendAsync(
-            _validateEndpoint,
+            OnServer(AppInfo.LicenseValidateEndpoint),
             licenseKey,
             machineId,
             "valid",
@@ -52,7 +45,7 @@ internal sealed class LicenseApiClient
         CancellationToken cancellationToken = default)
     {
         return SendAsync(
-            _deactivateEndpoint,
+            OnServer(AppInfo.LicenseDeactivateEndpoint),
             licenseKey,
             machineId,
             "success",
@@ -157,6 +150,9 @@ internal sealed class LicenseApiClient
             return new ApiResponse();
         }
     }
+
+    private string OnServer(string endpoint) =>
+        _server is null ? endpoint : new Uri(_server, new Uri(endpoint).AbsolutePath).ToString();
 
     private static string MapMessage(string code, HttpStatusCode statusCode) =>
         code switch
